@@ -174,11 +174,11 @@ public partial class MainWindow : Window
         {
             return;
         }
-        // Re-selecting the current entry raises no SelectionChanged, so the view is refreshed
-        // directly.
+        // Re-selecting the current entry raises no SelectionChanged, so its handler is called
+        // directly. It clears the search, as a new selection does, so the entry's own panel shows.
         if (NavList.SelectedItem == entry)
         {
-            Refresh();
+            NavList_SelectionChanged(NavList, null!);
         }
         else
         {
