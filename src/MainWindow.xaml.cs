@@ -117,10 +117,10 @@ public partial class MainWindow : Window
 
         // This must come last. Selecting an entry raises SelectionChanged, which runs Refresh, and
         // that needs the store, the lists and the templates already set. BuildNav always adds
-        // "fav" and "all", so First cannot throw.
+        // the favourites and all entries, so First cannot throw.
         NavList.SelectedItem = _store.Data.Favorites.Count > 0
-            ? _nav.First(n => n.Key == "fav")
-            : _nav.First(n => n.Key == "all");
+            ? _nav.First(n => n.Key == NavEntry.FavoritesKey)
+            : _nav.First(n => n.Key == NavEntry.AllKey);
     }
 
     /// <summary>
@@ -136,16 +136,16 @@ public partial class MainWindow : Window
 
     private void BuildNav()
     {
-        _nav.Add(new NavEntry("fav", "Favoriter", "\uE734"));
-        _nav.Add(new NavEntry("recent", "Senast använda", "\uE81C"));
-        _nav.Add(new NavEntry("all", "Alla verktyg", "\uE8FD"));
+        _nav.Add(new NavEntry(NavEntry.FavoritesKey, "Favoriter", "\uE734"));
+        _nav.Add(new NavEntry(NavEntry.RecentKey, "Senast använda", "\uE81C"));
+        _nav.Add(new NavEntry(NavEntry.AllKey, "Alla verktyg", "\uE8FD"));
         _nav.Add(new NavEntry(RunKey, "Kör kommando", "\uE768"));
         foreach (var name in Categories.BuiltIn)
         {
             _nav.Add(new NavEntry(name, name, Categories.GlyphFor(name)));
         }
-        _nav.Add(new NavEntry("Egna kommandon", "Egna kommandon", "\uE70F"));
-        _nav.Add(new NavEntry("about", "Inställningar & om", "\uE946"));
+        _nav.Add(new NavEntry(Categories.Custom, "Egna kommandon", "\uE70F"));
+        _nav.Add(new NavEntry(NavEntry.AboutKey, "Inställningar & om", "\uE946"));
         UpdateCounts();
     }
 
@@ -157,9 +157,9 @@ public partial class MainWindow : Window
             // commands whose Category equals the key.
             n.Count = n.Key switch
             {
-                "fav" => AllCommands.Count(c => c.IsFavorite),
-                "recent" or "about" or RunKey => 0,
-                "all" => AllCommands.Count(),
+                NavEntry.FavoritesKey => AllCommands.Count(c => c.IsFavorite),
+                NavEntry.RecentKey or NavEntry.AboutKey or RunKey => 0,
+                NavEntry.AllKey => AllCommands.Count(),
                 _ => AllCommands.Count(c => c.Category == n.Key)
             };
         }
@@ -223,7 +223,7 @@ public partial class MainWindow : Window
         var nav = CurrentNav;
         var query = SearchBox.Text.Trim();
         // A non-empty query always wins: it replaces the about and run panels with search results.
-        var aboutVisible = query.Length == 0 && nav?.Key == "about";
+        var aboutVisible = query.Length == 0 && nav?.Key == NavEntry.AboutKey;
         var runVisible = query.Length == 0 && nav?.Key == RunKey;
         var gridVisible = !aboutVisible && !runVisible;
 
@@ -231,7 +231,7 @@ public partial class MainWindow : Window
         RunPanel.Visibility = runVisible ? Visibility.Visible : Visibility.Collapsed;
         CardScroller.Visibility = gridVisible ? Visibility.Visible : Visibility.Collapsed;
         ViewSwitch.Visibility = gridVisible ? Visibility.Visible : Visibility.Collapsed;
-        AddButton.Visibility = query.Length == 0 && nav?.Key == "Egna kommandon" ? Visibility.Visible : Visibility.Collapsed;
+        AddButton.Visibility = query.Length == 0 && nav?.Key == Categories.Custom ? Visibility.Visible : Visibility.Collapsed;
 
         if (aboutVisible || runVisible)
         {
@@ -259,7 +259,7 @@ public partial class MainWindow : Window
         {
             switch (nav?.Key)
             {
-                case "fav":
+                case NavEntry.FavoritesKey:
                     // Favourites keep the order stored in the list. Ids with no matching command
                     // are skipped.
                     _visible = _store.Data.Favorites.Select(FindById).OfType<WinCommand>().ToList();
@@ -268,28 +268,28 @@ public partial class MainWindow : Window
                     emptyIcon = "\uE734";
                     emptyText = "Inga favoriter ännu.\nKlicka på stjärnan på ett verktyg för att lägga till det här.";
                     break;
-                case "recent":
+                case NavEntry.RecentKey:
                     _visible = _store.Data.Recent.Select(FindById).OfType<WinCommand>().ToList();
                     PageTitle.Text = "Senast använda";
                     PageSubtitle.Text = "De 12 senaste verktygen du startat";
                     emptyIcon = "\uE81C";
                     emptyText = "Du har inte startat något verktyg ännu.";
                     break;
-                case "Egna kommandon":
+                case Categories.Custom:
                     _visible = [.. _store.Data.CustomCommands];
                     PageTitle.Text = "Egna kommandon";
                     PageSubtitle.Text = "Egna program, skript och kommandon";
                     emptyIcon = "\uE70F";
                     emptyText = "Här kan du lägga till egna program, skript eller kommandon.\nKlicka på ”Lägg till kommando”.";
                     break;
-                case "all":
+                case NavEntry.AllKey:
                 case null:
                     _visible = AllCommands.OrderBy(c => c.Name, StringComparer.CurrentCulture).ToList();
                     PageTitle.Text = "Alla verktyg";
                     PageSubtitle.Text = "Alla inbyggda verktyg och dina egna kommandon";
                     break;
                 default:
-                    // nav is not null here, because the null case is handled by the "all" branch.
+                    // nav is not null here, because the null case is handled by the AllKey branch.
                     _visible = AllCommands.Where(c => c.Category == nav!.Key).ToList();
                     PageTitle.Text = nav!.Title;
                     PageSubtitle.Text = SubtitleFor(nav.Key);
@@ -312,14 +312,14 @@ public partial class MainWindow : Window
 
     private static string SubtitleFor(string category) => category switch
     {
-        "Konsoler (MSC)" => "Hanteringskonsoler (.msc) – samma som i Datorhantering",
-        "Systemverktyg" => "Inbyggda program för system, felsökning och tillgänglighet",
-        "Kontrollpanelen" => "Klassiska kontrollpanelsobjekt (.cpl)",
-        "Nätverk & fjärr" => "Fjärrskrivbord och nätverkskommandon – resultatet visas i ett kommandofönster",
-        "Underhåll & reparation" => "Reparera Windows, kontrollera disk och skapa rapporter",
-        "PowerShell & winget" => "Färdiga PowerShell- och winget-kommandon – resultatet visas i ett fönster",
-        "Windows-inställningar" => "Genvägar direkt till rätt sida i appen Inställningar",
-        "Mappar" => "Specialmappar och dolda platser i Windows",
+        Categories.Consoles => "Hanteringskonsoler (.msc) – samma som i Datorhantering",
+        Categories.SystemTools => "Inbyggda program för system, felsökning och tillgänglighet",
+        Categories.ControlPanel => "Klassiska kontrollpanelsobjekt (.cpl)",
+        Categories.Network => "Fjärrskrivbord och nätverkskommandon – resultatet visas i ett kommandofönster",
+        Categories.Repair => "Reparera Windows, kontrollera disk och skapa rapporter",
+        Categories.PowerShell => "Färdiga PowerShell- och winget-kommandon – resultatet visas i ett fönster",
+        Categories.Settings => "Genvägar direkt till rätt sida i appen Inställningar",
+        Categories.Folders => "Specialmappar och dolda platser i Windows",
         _ => ""
     };
 
@@ -481,7 +481,7 @@ public partial class MainWindow : Window
             {
                 _store.AddRecent(cmd.Id);
                 SetStatus($"Startade {cmd.Name}  ({cmd.DisplayCommand})");
-                if (CurrentNav?.Key == "recent" && SearchBox.Text.Length == 0)
+                if (CurrentNav?.Key == NavEntry.RecentKey && SearchBox.Text.Length == 0)
                 {
                     Refresh();
                 }
@@ -668,7 +668,7 @@ public partial class MainWindow : Window
         _store.SetFavorite(cmd.Id, cmd.IsFavorite);
         UpdateCounts();
         SetStatus(cmd.IsFavorite ? cmd.Name + " lades till i favoriter." : cmd.Name + " togs bort från favoriter.");
-        if (CurrentNav?.Key == "fav" && SearchBox.Text.Length == 0)
+        if (CurrentNav?.Key == NavEntry.FavoritesKey && SearchBox.Text.Length == 0)
         {
             Refresh();
         }
