@@ -307,7 +307,7 @@ public partial class MainWindow : Window
         EmptyPanel.Visibility = _visible.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
         EmptyText.Text = emptyText;
         EmptyIcon.Text = emptyIcon;
-        CountText.Text = $"{_visible.Count} {(_visible.Count == 1 ? "verktyg" : "verktyg")}";
+        CountText.Text = $"{_visible.Count} verktyg";
     }
 
     private static string SubtitleFor(string category) => category switch

@@ -68,15 +68,13 @@ public sealed class TrayIcon : IDisposable
         foreach (var cmd in commands.Take(20))
         {
             var item = new ToolStripMenuItem(cmd.RequiresAdmin ? cmd.Name + "  (admin)" : cmd.Name);
-            var captured = cmd;
-            item.Click += (_, _) => _run(captured);
+            item.Click += (_, _) => _run(cmd);
             parent.DropDownItems.Add(item);
         }
         // A disabled placeholder keeps an empty list from showing a blank or arrowless submenu.
         if (parent.DropDownItems.Count == 0)
         {
-            var empty = new ToolStripMenuItem(emptyText) { Enabled = false };
-            parent.DropDownItems.Add(empty);
+            parent.DropDownItems.Add(new ToolStripMenuItem(emptyText) { Enabled = false });
         }
     }
 
